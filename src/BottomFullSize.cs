@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 
 using BelneVel.WindowLayout.State;
-using LANDALIA.Common.QualityTools;
 using BelneVel.PlugIn;
 
 namespace BelneVel.WindowLayout
@@ -49,26 +48,26 @@ namespace BelneVel.WindowLayout
 			internal override void ShowPanel(WindowLayouter wh,SubPanel panel)
 			{
 				// In this state the bottom panel alone fills the window. Showing the left goes
-				// through LeftFullWidth and showing the bottom again through RightFullWidth, from
-				// that panel's mode.
+				// through LeftFullWidth and showing the right through RightFullWidth, from that
+				// panel's mode.
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,LeftFullWidth.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,RightFullWidth.Instance.PanelModeChanged(wh,panel));
 						break;
 				}
 			}
 			/// <summary>
-			/// In the plain bottom full-size state, only hiding the right panel leads to Nothing.
+			/// In the plain bottom full-size state, only hiding the bottom panel leads to Nothing.
 			/// </summary>
 			internal override void HidePanel(WindowLayouter wh,SubPanel panel)
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,Nothing.Instance);
 						break;
 				}
@@ -153,38 +152,38 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,LeftFullWidth_R.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,RightFullWidth_L.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,PanelModeChanged(wh,panel));
 						break;
 				}
 			}
 			/// <summary>
 			/// The bottom panel covers the window with the left and right panels kept. Hiding the
-			/// left keeps the right (_R), and hiding the bottom keeps the left (_L).
+			/// left keeps the right (_R), and hiding the right keeps the left (_L).
 			/// </summary>
 			internal override void HidePanel(WindowLayouter wh,SubPanel panel)
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,BottomFullSize_L.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,BottomFullSize_R.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
-						// Hiding the right panel falls back to TopFullHeight. A panel still not
+					case BelneVel.PlugIn.DispPlacement.Bottom:
+						// Hiding the bottom panel falls back to TopFullHeight. A panel still not
 						// visible, checked left first and then right, is resolved through
 						// TopFullHeight's PanelModeChanged.
-						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,TopFullHeight.Instance.PanelModeChanged(wh,wh.LeftPanel) ); return; }
-						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,TopFullHeight.Instance.PanelModeChanged(wh,wh.RightPanel) ); return; }
 						RaiseChangeState(wh,TopFullHeight.Instance);
 						break;
@@ -198,15 +197,15 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.BottomPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
-						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+					case BelneVel.PlugIn.DispMode.NeverVisible:
+						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							return All.Instance.PanelModeChanged(wh,wh.LeftPanel); }
-						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							return All.Instance.PanelModeChanged(wh,wh.RightPanel); }
 						return All.Instance;
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return All.Instance ;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 					default:
 						return this;
 				}

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using BelneVel.PlugIn;
-using PlugInLoader ;
 
 namespace BelneVel.WindowLayout
 {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 
 using BelneVel.WindowLayout.State;
-using LANDALIA.Common.QualityTools;
 using BelneVel.PlugIn;
 
 namespace BelneVel.WindowLayout
@@ -48,14 +47,14 @@ namespace BelneVel.WindowLayout
 			//-----------------
 			internal override void ShowPanel(WindowLayouter wh,SubPanel panel)
 			{
-				// With only the left panel on screen, showing the bottom goes through
-				// TopFullHeight and showing the right through LeftFullWidth.
+				// With only the left panel on screen, showing the right goes through
+				// TopFullHeight and showing the bottom through LeftFullWidth.
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,TopFullHeight.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,LeftFullWidth.Instance.PanelModeChanged(wh,panel));
 						break;
 				}
@@ -68,7 +67,7 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,Nothing.Instance);
 						break;
 				}
@@ -155,13 +154,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,TopFullHeight_B.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,LeftFullWidth_R.Instance.PanelModeChanged(wh,panel));
 						break;
 				}
@@ -174,20 +173,20 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,LeftFullSize_B.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						// Hiding the covering left panel shows the kept panels with the right
 						// panel at full width. A kept panel that is not visible, checked right
 						// first and then bottom, is re-evaluated through RightFullWidth.
-						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,RightFullWidth.Instance.PanelModeChanged(wh,wh.RightPanel) ); return; }
-						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,RightFullWidth.Instance.PanelModeChanged(wh,wh.BottomPanel) ); return; }
 						RaiseChangeState(wh,RightFullWidth.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,LeftFullSize_R.Instance);
 						break;
 				}
@@ -200,19 +199,19 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.LeftPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
-						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+					case BelneVel.PlugIn.DispMode.NeverVisible:
+						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							return All.Instance.PanelModeChanged(wh,wh.RightPanel); }
-						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							return All.Instance.PanelModeChanged(wh,wh.BottomPanel); }
 						return All.Instance;
-					case BelneVel.PlugIn.DispMode.invisible:
+					case BelneVel.PlugIn.DispMode.FullWidth:
 						// If the left panel goes invisible, the kept right and bottom panels are
 						// arranged by LeftFullHeight.
 						return LeftFullHeight.Instance;
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return LeftFullWidth_R.Instance ;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 					default:
 						return this;
 				}
@@ -260,13 +259,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,TopFullHeight.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,LeftFullWidth_R.Instance.PanelModeChanged(wh,panel));
 						break;
 				}
@@ -275,10 +274,10 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,RightFullSize.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,LeftFullSize.Instance);
 						break;
 				}
@@ -291,13 +290,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.LeftPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
+					case BelneVel.PlugIn.DispMode.NeverVisible:
 						return TopFullHeight.Instance.PanelModeChanged(wh,wh.RightPanel);
-					case BelneVel.PlugIn.DispMode.invisible:
+					case BelneVel.PlugIn.DispMode.FullWidth:
 						return TopFullHeight.Instance;
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return this;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 					default:
 						return this;
 				}
@@ -345,29 +344,29 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,TopFullHeight_B.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,LeftFullWidth.Instance.PanelModeChanged(wh,panel));
 						break;
 				}
 			}
 			/// <summary>
-			/// Hiding the covering left panel leaves the bottom panel alone, while hiding the right
-			/// panel, which this state does not keep, leads to plain LeftFullSize.
+			/// Hiding the covering left panel leaves the bottom panel alone, while hiding the kept
+			/// bottom panel leads to plain LeftFullSize.
 			/// </summary>
 			internal override void HidePanel(WindowLayouter wh,SubPanel panel)
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,BottomFullSize.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,LeftFullSize.Instance);
 						break;
 				}
@@ -380,13 +379,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.LeftPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
+					case BelneVel.PlugIn.DispMode.NeverVisible:
 						return LeftFullWidth.Instance.PanelModeChanged(wh,wh.BottomPanel);
-					case BelneVel.PlugIn.DispMode.invisible:
+					case BelneVel.PlugIn.DispMode.FullWidth:
 						return LeftBottomVertical.Instance;
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return LeftFullWidth.Instance;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 					default:
 						return this;
 				}

@@ -47,16 +47,16 @@ namespace BelneVel.WindowLayout
 				// their display mode.
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						// A left panel that arrives in a mode other than visible is handed to All
 						// so that All decides the final state for that mode, instead of staying in
 						// All.
-						if(panel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(panel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,All.Instance.PanelModeChanged(wh,panel)); return; }
 						RaiseChangeState(wh,All.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,PanelModeChanged(wh,panel));
 						break;
 				}
@@ -70,10 +70,10 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,BottomFullSize.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,RightFullSize.Instance);
 						break;
 				}
@@ -86,13 +86,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.RightPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
+					case BelneVel.PlugIn.DispMode.NeverVisible:
 						return RightFullWidth.Instance;
-					case BelneVel.PlugIn.DispMode.invisible:
+					case BelneVel.PlugIn.DispMode.FullWidth:
 						return this;
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return RightFullWidth.Instance;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 						if(!wh.BottomPanel.CanBeCovered ) return this;
 						else return RightFullSize_B.Instance ;
 					default:
@@ -107,12 +107,12 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.BottomPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.NeverVisible:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return RightFullWidth.Instance;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 						if(!wh.RightPanel.CanBeCovered ) return this;
 						else return BottomFullSize_R.Instance ;
-					case BelneVel.PlugIn.DispMode.visible:
 					default:
 						return this;
 				}
@@ -221,43 +221,43 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,RightBottomVertical.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						// The non-visible panel checked first wins. Only when both remaining
 						// panels are visible does the state become plain LeftFullWidth.
-						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,LeftFullWidth.Instance.PanelModeChanged(wh,wh.BottomPanel) ); return; }
-						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,LeftFullWidth.Instance.PanelModeChanged(wh,wh.LeftPanel) ); return; }
 						RaiseChangeState(wh,LeftFullWidth.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
-						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+					case BelneVel.PlugIn.DispPlacement.Bottom:
+						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,TopFullHeight.Instance.PanelModeChanged(wh,wh.RightPanel) ); return; }
-						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,TopFullHeight.Instance.PanelModeChanged(wh,wh.LeftPanel) ); return; }
 						RaiseChangeState(wh,TopFullHeight.Instance);
 						break;
 				}
 			}
 			/// <summary>
-			/// A visible right panel restores all three panels. Avoiding mode here depends on
-			/// whether the left panel can be covered, not the bottom panel.
+			/// A visible right panel restores all three panels. Avoiding mode covers the left and
+			/// bottom panels only when the bottom panel can be covered.
 			/// </summary>
 			protected override DisplayState PanelModeChangedRight(WindowLayouter wh)
 			{
 				switch(wh.RightPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
+					case BelneVel.PlugIn.DispMode.NeverVisible:
 						return All.Instance;
-					case BelneVel.PlugIn.DispMode.invisible:
+					case BelneVel.PlugIn.DispMode.FullWidth:
 						return this;
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return RightFullWidth_L.Instance;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
-						if(!wh.LeftPanel.CanBeCovered ) return this;
+					case BelneVel.PlugIn.DispMode.FullSize:
+						if(!wh.BottomPanel.CanBeCovered ) return this;
 						else return RightFullSize_LB.Instance ;
 					default:
 						return this;
@@ -271,13 +271,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.BottomPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.NeverVisible:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return All.Instance;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 						if(!wh.RightPanel.CanBeCovered ) return this;
 						else return BottomFullSize_LR.Instance ;
-					case BelneVel.PlugIn.DispMode.invisible:
+					case BelneVel.PlugIn.DispMode.FullWidth:
 					default:
 						return this;
 				}

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 
 using BelneVel.WindowLayout.State;
-using LANDALIA.Common.QualityTools;
 using BelneVel.PlugIn;
 
 namespace BelneVel.WindowLayout
@@ -49,27 +48,27 @@ namespace BelneVel.WindowLayout
 			internal override void ShowPanel(WindowLayouter wh,SubPanel panel)
 			{
 				// Only the right panel is on screen, so showing the left goes through
-				// TopFullHeight and showing the right again through RightFullWidth. Each of those
+				// TopFullHeight and showing the bottom through RightFullWidth. Each of those
 				// decides the state from the panel's mode.
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,TopFullHeight.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,RightFullWidth.Instance.PanelModeChanged(wh,panel));
 						break;
 				}
 			}
 			/// <summary>
-			/// Only hiding the bottom panel changes state here, to Nothing. Hiding the covering
-			/// right panel itself leaves this state as it is.
+			/// Only hiding the right panel, the one shown, changes state here, to Nothing; other
+			/// placements are ignored.
 			/// </summary>
 			internal override void HidePanel(WindowLayouter wh,SubPanel panel)
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,Nothing.Instance);
 						break;
 				}
@@ -154,13 +153,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,TopFullHeight_B.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,RightFullWidth_L.Instance.PanelModeChanged(wh,panel));
 						break;
 				}
@@ -173,20 +172,20 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,RightFullSize_B.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						// Here the left panel is checked before the bottom panel, unlike the
-						// bottom case of RightBottomVertical_L. The first panel that is not
+						// right case of RightBottomVertical_L. The first panel that is not
 						// visible decides the result.
-						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,LeftFullWidth.Instance.PanelModeChanged(wh,wh.LeftPanel) ); return; }
-						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,LeftFullWidth.Instance.PanelModeChanged(wh,wh.BottomPanel) ); return; }
 						RaiseChangeState(wh,LeftFullWidth.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,RightFullSize_L.Instance);
 						break;
 				}
@@ -200,17 +199,17 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.RightPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
-						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+					case BelneVel.PlugIn.DispMode.NeverVisible:
+						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							return All.Instance.PanelModeChanged(wh,wh.LeftPanel); }
-						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.visible) {
+						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							return All.Instance.PanelModeChanged(wh,wh.BottomPanel); }
 						return All.Instance;
-					case BelneVel.PlugIn.DispMode.invisible:
+					case BelneVel.PlugIn.DispMode.FullWidth:
 						return RightFullHeight.Instance;
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return RightFullWidth_L.Instance ;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 					default:
 						return this;
 				}
@@ -258,30 +257,30 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,TopFullHeight.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,RightFullWidth_L.Instance.PanelModeChanged(wh,panel));
 						break;
 				}
 			}
 			/// <summary>
 			/// The right panel covers the window with only the left panel kept behind it. Hiding
-			/// the left panel drops the _L suffix, and hiding the bottom panel leads to
+			/// the left panel drops the _L suffix, and hiding the covering right panel leads to
 			/// LeftFullSize.
 			/// </summary>
 			internal override void HidePanel(WindowLayouter wh,SubPanel panel)
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,RightFullSize.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,LeftFullSize.Instance);
 						break;
 				}
@@ -294,13 +293,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.RightPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
+					case BelneVel.PlugIn.DispMode.NeverVisible:
 						return TopFullHeight.Instance.PanelModeChanged(wh,wh.LeftPanel);
-					case BelneVel.PlugIn.DispMode.invisible:
+					case BelneVel.PlugIn.DispMode.FullWidth:
 						return TopFullHeight.Instance;
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return this;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 					default:
 						return this;
 				}
@@ -348,13 +347,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.left:
+					case BelneVel.PlugIn.DispPlacement.Left:
 						RaiseChangeState(wh,TopFullHeight_B.Instance.PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,PanelModeChanged(wh,panel));
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,RightFullWidth.Instance.PanelModeChanged(wh,panel));
 						break;
 				}
@@ -363,10 +362,10 @@ namespace BelneVel.WindowLayout
 			{
 				switch(panel.Placement)
 				{
-					case BelneVel.PlugIn.DispPlacement.bottom:
+					case BelneVel.PlugIn.DispPlacement.Right:
 						RaiseChangeState(wh,BottomFullSize.Instance);
 						break;
-					case BelneVel.PlugIn.DispPlacement.right:
+					case BelneVel.PlugIn.DispPlacement.Bottom:
 						RaiseChangeState(wh,RightFullSize.Instance);
 						break;
 				}
@@ -380,13 +379,13 @@ namespace BelneVel.WindowLayout
 			{
 				switch(wh.RightPanel.CurrentMode)
 				{
-					case BelneVel.PlugIn.DispMode.visible:
+					case BelneVel.PlugIn.DispMode.NeverVisible:
 						return RightFullWidth.Instance.PanelModeChanged(wh,wh.BottomPanel);
-					case BelneVel.PlugIn.DispMode.invisible:
+					case BelneVel.PlugIn.DispMode.FullWidth:
 						return RightBottomVertical.Instance;
-					case BelneVel.PlugIn.DispMode.fullSize:
+					case BelneVel.PlugIn.DispMode.Extended:
 						return RightFullWidth.Instance;
-					case BelneVel.PlugIn.DispMode.avoidingMode:
+					case BelneVel.PlugIn.DispMode.FullSize:
 					default:
 						return this;
 				}

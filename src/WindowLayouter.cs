@@ -12,7 +12,7 @@ namespace BelneVel.WindowLayout {
 		BelneVel.PlugIn.IPlugInDisplay currentDisplay = null;
 		BelneVel.WindowLayout.State.DisplayState arrangement;
 		BelneVel.PlugIn.IPlugInDisplay defaultDisplay = null;
-		BelneVel.PlugIn.DispPlacement _modalPlacement = BelneVel.PlugIn.DispPlacement.Bottom;
+		BelneVel.PlugIn.DispPlacement _modalPlacement = BelneVel.PlugIn.DispPlacement.None;
 		int changeStateActive = 0;
 		bool busy = false;
 		BelneVel.Loader.PlugInData currentPID = null;
@@ -40,11 +40,18 @@ namespace BelneVel.WindowLayout {
 
 			Arrangement = BelneVel.WindowLayout.State.Nothing.Instance;
 			// The handler is attached to a static event, so every layouter instance is notified of
-			// each state change, and this instance stays reachable until it is detached.
+			// each state change, and this instance stays reachable until Dispose detaches it.
 			BelneVel.WindowLayout.State.DisplayState.ChangeState += new BelneVel.WindowLayout.State.ChangeStateHandler(OnChangeState);
 			// Arrangement is set directly above instead of through the event, so the first
 			// arrangement is applied here by hand.
 			Arrangement.ArrangePanel(this);
+		}
+
+		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				BelneVel.WindowLayout.State.DisplayState.ChangeState -= new BelneVel.WindowLayout.State.ChangeStateHandler(OnChangeState);
+			}
+			base.Dispose(disposing);
 		}
 
 		void InitializeComponent() {
@@ -103,10 +110,9 @@ namespace BelneVel.WindowLayout {
 		}
 
 		void OnChangeState(object sender, BelneVel.WindowLayout.State.ChangeStateEventArgs ea) {
-			changeStateActive++;
-			// A change to the state already in place does nothing, and the counter stays raised
-			// for it, so ChangeStateActive reads true from then on.
+			// A change to the state already in place does nothing.
 			if (Arrangement != ea.State) {
+				changeStateActive++;
 				try {
 					if (ea.Arrange) {
 						ea.State.ArrangePanel(this);
@@ -278,9 +284,9 @@ namespace BelneVel.WindowLayout {
 				}
 				// A display already hosted in the panel is only shown again. The adding and added
 				// events fire only on first insertion, and a canceled add skips the show as well.
-				if (!sp.Controls.Contains(ea.PID.PlugInDisplay)) {
+				if (!sp.Controls.Contains((System.Windows.Forms.Control)ea.PID.PlugInDisplay)) {
 					if (!RaiseDisplayAdding(ea.PID.PlugInDisplay, sp.Placement)) {
-						sp.Controls.Add(ea.PID.PlugInDisplay);
+						sp.Controls.Add((System.Windows.Forms.Control)ea.PID.PlugInDisplay);
 						RaiseDisplayAdded(ea.PID.PlugInDisplay, sp.Placement);
 						ShowDisplayInternal(ea.PID.PlugInDisplay, (object[])ea.Parameter, ea.Command, ea.Select);
 					}
@@ -349,7 +355,7 @@ namespace BelneVel.WindowLayout {
 				// The removing event can cancel; when it does, the display stays in its panel and
 				// the removed event is not raised.
 				if (!RaiseDisplayRemoving(piDisplay, sp.Placement)) {
-					sp.Controls.Remove(piDisplay);
+					sp.Controls.Remove((System.Windows.Forms.Control)piDisplay);
 					RaiseDisplayRemoved(piDisplay, sp.Placement);
 				}
 			} catch(System.Exception e) {
@@ -604,11 +610,10 @@ namespace BelneVel.WindowLayout {
 			get {return _modalPlacement;}
 			set {
 				if (_modalPlacement != value) {
-					bool old = ((IWindowLayouter)(this)).IsModal;
 					_modalPlacement = value;
-					// The event reports only changes between modal and non-modal. Moving from one
-					// modal panel to another changes the placement without raising it.
-					if (old != ((IWindowLayouter)(this)).IsModal && modalChangedEvent != null) {
+					// A move from one modal panel to another changes ModalDisplay, so it is
+					// reported as well.
+					if (modalChangedEvent != null) {
 						modalChangedEvent(this, System.EventArgs.Empty);
 					}
 				}
@@ -1056,10 +1061,8 @@ namespace BelneVel.WindowLayout {
 		}
 
 		void SelectNextPanel(bool forward) {
-			// Without a current display this cast throws, because the empty-state guard is the
-			// only check here.
 			if (CurrentState != BelneVel.WindowLayout.State.Nothing.Instance)
-				SelectNextPanel((SubPanel)currentDisplay.Parent, forward);
+				SelectNextPanel(GetDisplayPanel(currentPlacement), forward);
 		}
 	
 		void SelectNextPanel(SubPanel panel, bool forward) {
@@ -1248,7 +1251,7 @@ namespace BelneVel.WindowLayout {
 							return 0;
 						}
 					} else {
-						return 0;
+						return 1;
 					}
 			}
 		}
@@ -1299,8 +1302,7 @@ namespace BelneVel.WindowLayout {
 		/// </summary>
 		/// <param name="layout">Identifier of arrangement</param>
 		public void Arrange(string layout) {
-			// An unknown name keeps the current arrangement but still applies it again. The name
-			// "RightFullHight" must be spelled as it is here.
+			// An unknown name keeps the current arrangement but still applies it again.
 			switch(layout) {
 				case "Nothing":
 					Arrangement = BelneVel.WindowLayout.State.Nothing.Instance;
@@ -1329,7 +1331,7 @@ namespace BelneVel.WindowLayout {
 				case "RightBottomVertical":
 					Arrangement = BelneVel.WindowLayout.State.RightBottomVertical.Instance;
 					break;
-				case "RightFullHight":
+				case "RightFullHeight":
 					Arrangement = BelneVel.WindowLayout.State.RightFullHeight.Instance;
 					break;
 				case "RightFullSize":

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using BelneVel.PlugIn;
-using PlugInLoader ;
 using BelneVel.WindowLayout ;
 
 namespace BelneVel.WindowLayout.State
@@ -94,16 +93,16 @@ namespace BelneVel.WindowLayout.State
 			// the reduced modes pick a fixed state. NoDisplay and unknown modes keep this state.
 			switch( wh.BottomPanel.CurrentMode )
 			{
-				case DispMode.Full:
+				case DispMode.NeverVisible:
 					return LeftFullWidth.Instance.PanelModeChanged(wh, wh.LeftPanel) ;
 
-				case DispMode.ReducedLeft:
+				case DispMode.Extended:
 					return LeftFullWidth.Instance ;
 
-				case DispMode.ReducedRight:
+				case DispMode.FullWidth:
 					return LeftBottomVertical.Instance ;
 
-				case DispMode.NoDisplay:
+				case DispMode.FullSize:
 				default:
 					return this ;
 			}

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using BelneVel.PlugIn;
-using PlugInLoader ;
 using BelneVel.WindowLayout ;
 
 namespace BelneVel.WindowLayout.State
@@ -94,16 +93,16 @@ namespace BelneVel.WindowLayout.State
 			// map to fixed states; NoDisplay and unknown values stay here.
 			switch( wh.BottomPanel.CurrentMode )
 			{
-				case DispMode.Full:
+				case DispMode.NeverVisible:
 					return RightFullWidth.Instance.PanelModeChanged(wh, wh.RightPanel) ;
 
-				case DispMode.ReducedLeft:
+				case DispMode.Extended:
 					return RightFullWidth.Instance ;
 
-				case DispMode.ReducedRight:
+				case DispMode.FullWidth:
 					return RightBottomVertical.Instance ;
 
-				case DispMode.NoDisplay:
+				case DispMode.FullSize:
 				default:
 					return this ;
 			}

@@ -53,7 +53,7 @@ namespace BelneVel.WindowLayout.State
                 case DispPlacement.Right:
                     // A right panel that is still hidden only moves the window to All's base
                     // state, without evaluating a transition.
-                    if (panel.CurrentMode != DispMode.Hidden)
+                    if (panel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState (wh, All.Instance.PanelModeChanged (wh, panel));
                     else
                         RaiseChangeState (wh, All.Instance);
@@ -91,12 +91,12 @@ namespace BelneVel.WindowLayout.State
             {
                 // Hidden and Pinned both end the temporary side-by-side arrangement and return to
                 // the stacked LeftFullWidth layout.
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return LeftFullWidth.Instance;
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return this;
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     // The left panel takes the full size only when the bottom panel may be
                     // covered.
                     if (!wh.BottomPanel.CanBeCovered)
@@ -117,14 +117,14 @@ namespace BelneVel.WindowLayout.State
             switch (wh.BottomPanel.CurrentMode)
             {
                 // The same rule applies with the roles of the bottom and left panels swapped.
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return LeftFullWidth.Instance;
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.LeftPanel.CanBeCovered)
                         return this;
                     return BottomFullSize_L.Instance;
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return this;
                 default:
                     return this;
@@ -227,12 +227,12 @@ namespace BelneVel.WindowLayout.State
                 case DispPlacement.Left:
                     // When the left panel is hidden, the RightFullWidth transition follows the
                     // first panel still not hidden, checked right first and bottom second.
-                    if (wh.RightPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , RightFullWidth.Instance.PanelModeChanged (wh, wh.RightPanel)
                             );
-                    else if (wh.BottomPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , RightFullWidth.Instance.PanelModeChanged (wh, wh.BottomPanel)
@@ -247,12 +247,12 @@ namespace BelneVel.WindowLayout.State
                 case DispPlacement.Bottom:
                     // When the bottom panel is hidden, the TopFullHeight transition is resolved
                     // from the left panel first and the right panel second.
-                    if (wh.LeftPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , TopFullHeight.Instance.PanelModeChanged (wh, wh.LeftPanel)
                             );
-                    else if (wh.RightPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , TopFullHeight.Instance.PanelModeChanged (wh, wh.RightPanel)
@@ -274,12 +274,12 @@ namespace BelneVel.WindowLayout.State
             {
                 // Returning to the stacked layout keeps the _R variant, so the right panel stays
                 // accounted for.
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return LeftFullWidth_R.Instance;
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return this;
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.BottomPanel.CanBeCovered)
                         return this;
                     return LeftFullSize_RB.Instance;
@@ -297,16 +297,16 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.BottomPanel.CurrentMode)
             {
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return LeftFullWidth_R.Instance;
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.LeftPanel.CanBeCovered)
                         return this;
                     // The full-size variant for the bottom panel covers both the left and right
                     // panels, because both are active here.
                     return BottomFullSize_LR.Instance;
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return this;
                 default:
                     return this;

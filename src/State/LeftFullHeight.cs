@@ -159,6 +159,11 @@ namespace BelneVel.WindowLayout.State {
 		internal override void ArrangePanel(WindowLayouter wh){
 			try{
 				wh.SuspendLayout();
+				// The helper is emptied first so that AddRange below starts from a known set of
+				// children.
+				while(wh.FullHeightHelper.Controls.Count > 0){
+					wh.Controls.Add(wh.FullHeightHelper.Controls[0]);
+				}
 				wh.LeftPanel.Visible = true;
 				wh.RightPanel.Visible = true;
 				wh.BottomPanel.Visible = true;
@@ -167,8 +172,8 @@ namespace BelneVel.WindowLayout.State {
 				wh.FullHeightHelper.Visible = true;
 				// The right panel, splitter and bottom panel move into the helper. The helper,
 				// docked right, then spans the full height beside the left panel, and inside it
-				// the bottom panel sits under the right one.
-				wh.FullHeightHelper.Controls.AddRange( new Control[] {wh.HorizontalSplitter,wh.BottomPanel,wh.RightPanel});
+				// the bottom panel sits under the right one, which fills the rest.
+				wh.FullHeightHelper.Controls.AddRange( new Control[] {wh.RightPanel,wh.HorizontalSplitter,wh.BottomPanel});
 		
 				wh.RightPanel.Dock = DockStyle.Fill;
 				wh.HorizontalSplitter.Dock = DockStyle.Bottom;

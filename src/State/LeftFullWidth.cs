@@ -87,19 +87,17 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.LeftPanel.CurrentMode)
             {
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return this;
                 // A temporarily shown left panel goes side by side with the bottom panel instead
                 // of above it.
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return LeftBottomVertical.Instance;
-                case DispMode.PinnedPreHidden:
-                    // The left panel may cover the bottom panel only when the bottom panel shows
-                    // the full style and allows being covered; otherwise the layout is kept.
-                    if (wh.BottomPanel.CurrentStyle != DisplayStyleFlags.All)
-                        return this;
-                    else if (!wh.BottomPanel.CanBeCovered)
+                case DispMode.FullSize:
+                    // The left panel may cover the bottom panel only when the bottom panel allows
+                    // being covered; otherwise the layout is kept.
+                    if (!wh.BottomPanel.CanBeCovered)
                         return this;
                     return LeftFullSize_B.Instance;
                 default:
@@ -162,16 +160,16 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.BottomPanel.CurrentMode)
             {
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return this;
                 // A bottom panel that is pinned before hiding takes the full size only if the left
                 // panel may be covered.
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.LeftPanel.CanBeCovered)
                         return this;
                     return BottomFullSize_L.Instance;
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return LeftBottomVertical.Instance;
                 default:
                     return this;
@@ -226,12 +224,12 @@ namespace BelneVel.WindowLayout.State
                 case DispPlacement.Left:
                     // The fallback checks the right panel before the bottom panel. The first one
                     // still not hidden decides the RightFullWidth transition.
-                    if (wh.RightPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , RightFullWidth.Instance.PanelModeChanged (wh, wh.RightPanel)
                             );
-                    else if (wh.BottomPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , RightFullWidth.Instance.PanelModeChanged (wh, wh.BottomPanel)
@@ -248,12 +246,12 @@ namespace BelneVel.WindowLayout.State
                     // Without the bottom panel, the left and right panels share the height. The
                     // TopFullHeight transition is taken for the first of them that is still
                     // visible.
-                    if (wh.LeftPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , TopFullHeight.Instance.PanelModeChanged (wh, wh.LeftPanel)
                             );
-                    else if (wh.RightPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , TopFullHeight.Instance.PanelModeChanged (wh, wh.RightPanel)
@@ -273,22 +271,22 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.LeftPanel.CurrentMode)
             {
-                case DispMode.Hidden:
+                case DispMode.NeverVisible:
                 {
-                    if (wh.RightPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         return All.Instance.PanelModeChanged (wh, wh.RightPanel);
-                    else if (wh.BottomPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
                         return All.Instance.PanelModeChanged (wh, wh.BottomPanel);
                     else
                         return All.Instance;
                 }
                 // Unlike the base class, a temporarily shown left panel leads to LeftFullHeight
                 // here.
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return LeftFullHeight.Instance;
-                case DispMode.Pinned:
+                case DispMode.Extended:
                     return this;
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     // In this variant only the bottom panel is checked before covering.
                     if (!wh.BottomPanel.CanBeCovered)
                         return this;
@@ -307,13 +305,13 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.BottomPanel.CurrentMode)
             {
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return this;
                 // Both of these modes change which panels are placed, so All recomputes the state
                 // with the right panel taken into account.
-                case DispMode.TempShown:
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullWidth:
+                case DispMode.FullSize:
                     return All.Instance.PanelModeChanged (wh, wh.BottomPanel);
                 default:
                     return this;
@@ -402,15 +400,15 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.RightPanel.CurrentMode)
             {
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return this;
                 // The right panel takes the full size only when the bottom panel may be covered.
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.BottomPanel.CanBeCovered)
                         return this;
                     return RightFullSize_B.Instance;
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return RightBottomVertical.Instance;
                 default:
                     return this;
@@ -470,14 +468,14 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.BottomPanel.CurrentMode)
             {
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return this;
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.RightPanel.CanBeCovered)
                         return this;
                     return BottomFullSize_R.Instance;
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return RightBottomVertical.Instance;
                 default:
                     return this;
@@ -535,12 +533,12 @@ namespace BelneVel.WindowLayout.State
                 case DispPlacement.Right:
                     // Here the bottom panel is checked before the left one, which is the reverse
                     // order from the other hide branches.
-                    if (wh.BottomPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , LeftFullWidth.Instance.PanelModeChanged (wh, wh.BottomPanel)
                             );
-                    else if (wh.LeftPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , LeftFullWidth.Instance.PanelModeChanged (wh, wh.LeftPanel)
@@ -551,12 +549,12 @@ namespace BelneVel.WindowLayout.State
                 case DispPlacement.Bottom:
                     // Without the bottom panel, the layout falls back to TopFullHeight, resolved
                     // from the right panel first.
-                    if (wh.RightPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , TopFullHeight.Instance.PanelModeChanged (wh, wh.RightPanel)
                             );
-                    else if (wh.LeftPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , TopFullHeight.Instance.PanelModeChanged (wh, wh.LeftPanel)
@@ -576,22 +574,22 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.RightPanel.CurrentMode)
             {
-                case DispMode.Hidden:
+                case DispMode.NeverVisible:
                 {
-                    if (wh.LeftPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
                         return All.Instance.PanelModeChanged (wh, wh.LeftPanel);
-                    else if (wh.BottomPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
                         return All.Instance.PanelModeChanged (wh, wh.BottomPanel);
                     else
                         return All.Instance;
                 }
-                // A temporarily shown right panel leads to LeftFullHeight here, as in
-                // LeftFullWidth_R.
-                case DispMode.TempShown:
-                    return LeftFullHeight.Instance;
-                case DispMode.Pinned:
+                // A temporarily shown right panel leads to its own side's RightFullHeight, as
+                // the left one does in LeftFullWidth_R.
+                case DispMode.FullWidth:
+                    return RightFullHeight.Instance;
+                case DispMode.Extended:
                     return this;
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.BottomPanel.CanBeCovered)
                         return this;
                     return RightFullSize_LB.Instance;
@@ -609,13 +607,13 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.BottomPanel.CurrentMode)
             {
-                case DispMode.Hidden:
-                case DispMode.Pinned:
+                case DispMode.NeverVisible:
+                case DispMode.Extended:
                     return this;
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                 // These modes re-place the bottom panel, so All decides with all three panels
                 // considered.
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     return All.Instance.PanelModeChanged (wh, wh.BottomPanel);
                 default:
                     return this;

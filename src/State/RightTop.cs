@@ -107,11 +107,7 @@ namespace BelneVel.WindowLayout.State {
 						return All.Instance;
 					}
 				case DispMode.FullWidth:
-					if(!wh.LeftPanel.CanBeCovered){
-						return this;
-					}else{
-						return RightFullWidth_L.Instance;
-					}
+					return RightFullHeight.Instance;
 				case DispMode.Extended:
 					return this;
 				case DispMode.FullSize:
@@ -139,9 +135,11 @@ namespace BelneVel.WindowLayout.State {
 					return All.Instance;
 				case DispMode.FullHeight:
 				case DispMode.FullSize:
-					// Unlike the other states, BottomFullSize is chosen here without checking
-					// whether the side panels can be covered.
-					return BottomFullSize.Instance;
+					if(!wh.LeftPanel.CanBeCovered || !wh.RightPanel.CanBeCovered){
+						return this;
+					}else{
+						return BottomFullSize_LR.Instance;
+					}
 				default:
 					return this;
 			}

@@ -92,14 +92,14 @@ namespace BelneVel.WindowLayout.State
             // otherwise both stay side by side.
             switch (wh.LeftPanel.CurrentMode)
             {
-                case DispMode.Pinned:
+                case DispMode.Extended:
                 // PinnedPreHidden is treated like Pinned here because the bottom panel is not
                 // involved in this layout.
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.RightPanel.CanBeCovered)
                         return this;
                     return LeftFullSize_R.Instance;
-                case DispMode.Hidden:
+                case DispMode.NeverVisible:
                 default:
                     return this;
             }
@@ -115,12 +115,12 @@ namespace BelneVel.WindowLayout.State
             // This mirrors PanelModeChangedLeft, with the left and right panels swapped.
             switch (wh.RightPanel.CurrentMode)
             {
-                case DispMode.Pinned:
-                case DispMode.PinnedPreHidden:
+                case DispMode.Extended:
+                case DispMode.FullSize:
                     if (!wh.LeftPanel.CanBeCovered)
                         return this;
                     return RightFullSize_L.Instance;
-                case DispMode.Hidden:
+                case DispMode.NeverVisible:
                 default:
                     return this;
             }
@@ -229,12 +229,12 @@ namespace BelneVel.WindowLayout.State
                     // When the left panel is hidden, the new state is the RightFullWidth
                     // transition for the first panel that is still not hidden, checked right first
                     // and bottom second. If all are hidden, plain RightFullWidth is used.
-                    if (wh.RightPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , RightFullWidth.Instance.PanelModeChanged (wh, wh.RightPanel)
                             );
-                    else if (wh.BottomPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , RightFullWidth.Instance.PanelModeChanged (wh, wh.BottomPanel)
@@ -243,12 +243,12 @@ namespace BelneVel.WindowLayout.State
                         RaiseChangeState (wh, RightFullWidth.Instance);
                     break;
                 case DispPlacement.Right:
-                    if (wh.LeftPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , LeftFullWidth.Instance.PanelModeChanged (wh, wh.LeftPanel)
                             );
-                    else if (wh.BottomPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , LeftFullWidth.Instance.PanelModeChanged (wh, wh.BottomPanel)
@@ -275,25 +275,25 @@ namespace BelneVel.WindowLayout.State
             {
                 // The left panel became hidden, so the state is rebuilt by All from whichever
                 // other panel is still visible.
-                case DispMode.Hidden:
+                case DispMode.NeverVisible:
                 {
-                    if (wh.RightPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         return All.Instance.PanelModeChanged (wh, wh.RightPanel);
-                    else if (wh.BottomPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
                         return All.Instance.PanelModeChanged (wh, wh.BottomPanel);
                     else
                         return All.Instance;
                 }
                 // A temporarily shown left panel keeps the current layout.
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return this;
-                case DispMode.Pinned:
+                case DispMode.Extended:
                     if (!wh.RightPanel.CanBeCovered)
                         return this;
                     return LeftFullWidth_R.Instance;
                 // PinnedPreHidden goes to the full-size variant that also covers the right and
                 // bottom panels, while Pinned goes to LeftFullWidth_R.
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.RightPanel.CanBeCovered)
                         return this;
                     return LeftFullSize_RB.Instance;
@@ -312,22 +312,22 @@ namespace BelneVel.WindowLayout.State
             switch (wh.RightPanel.CurrentMode)
             {
                 // This mirrors the left-panel logic above, with left and right swapped.
-                case DispMode.Hidden:
+                case DispMode.NeverVisible:
                 {
-                    if (wh.LeftPanel.CurrentMode != DispMode.Hidden)
+                    if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
                         return All.Instance.PanelModeChanged (wh, wh.LeftPanel);
-                    else if (wh.BottomPanel.CurrentMode != DispMode.Hidden)
+                    else if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
                         return All.Instance.PanelModeChanged (wh, wh.BottomPanel);
                     else
                         return All.Instance;
                 }
-                case DispMode.TempShown:
+                case DispMode.FullWidth:
                     return this;
-                case DispMode.Pinned:
+                case DispMode.Extended:
                     if (!wh.LeftPanel.CanBeCovered)
                         return this;
                     return RightFullWidth_L.Instance;
-                case DispMode.PinnedPreHidden:
+                case DispMode.FullSize:
                     if (!wh.LeftPanel.CanBeCovered)
                         return this;
                     return RightFullSize_LB.Instance;
