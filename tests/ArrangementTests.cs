@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using BelneVel.PlugIn;
 using BelneVel.WindowLayout.State;
 using Xunit;
@@ -13,16 +12,6 @@ namespace BelneVel.WindowLayout.Tests
 		static bool[] Shown(Host h)
 		{
 			return new bool[] { h.Layouter.LeftPanel.Visible, h.Layouter.RightPanel.Visible, h.Layouter.BottomPanel.Visible };
-		}
-
-		static Host ThreePanels(out TestDisplay left, out TestDisplay right, out TestDisplay bottom)
-		{
-			Host h = new Host();
-			left = h.Add("left", DispPlacement.None, PlugInRole.Editor);
-			right = h.Add("right", DispPlacement.Right);
-			bottom = h.Add("bottom", DispPlacement.Bottom);
-			Assert.Equal("All", h.State);
-			return h;
 		}
 
 		[Fact]
@@ -42,8 +31,9 @@ namespace BelneVel.WindowLayout.Tests
 		public void FullSizeCoversTheOtherPanelsUntilItGoesBack()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
+				Assert.Equal(new bool[] { true, true, true }, Shown(h));
 				left.RaiseMode(DispMode.FullSize);
 				Assert.Equal(new bool[] { true, false, false }, Shown(h));
 				Assert.Equal(h.Layouter.ClientSize, h.Layouter.LeftPanel.Size);
@@ -57,7 +47,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void CoveringStyleKeepsAPanelUncovered()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				bottom.RaiseStyle(DisplayStyleFlags.Full);
 				left.RaiseMode(DispMode.FullSize);
@@ -94,7 +84,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void ArrangeByName()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				string[] names = { "Nothing", "BottomFullSize", "LeftBottomVertical", "LeftFullHeight", "LeftFullSize", "LeftFullWidth", "LeftTop", "RightBottomVertical", "RightFullHeight", "RightFullSize", "RightFullWidth", "RightTop", "TopFullHeight" };
 				foreach (string name in names)
@@ -114,7 +104,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void RightTopBottomFullSizeKeepsTheCoveredSides()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				h.Layouter.Arrange("RightTop");
 				bottom.RaiseMode(DispMode.FullSize);
@@ -128,7 +118,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void RightFullWidthModeGoesToRightFullHeight()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				h.Layouter.Arrange("RightTop");
 				right.RaiseMode(DispMode.FullWidth);
@@ -146,7 +136,7 @@ namespace BelneVel.WindowLayout.Tests
 		{
 			// No transition nor name leads to RightBottomVertical_L, so its rule is asked directly.
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				left.RaiseStyle(DisplayStyleFlags.Full);
 				right.RaiseMode(DispMode.FullSize);
@@ -186,7 +176,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void LeftFullHeightStacksRightOverBottom()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				left.RaiseMode(DispMode.FullWidth);
 				Assert.Equal("LeftFullHeight", h.State);
@@ -199,7 +189,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void LeftFullHeightAfterLeftTop()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				h.Layouter.Arrange("LeftTop");
 				left.RaiseMode(DispMode.FullWidth);

@@ -59,6 +59,18 @@ namespace BelneVel.WindowLayout.Tests
 		}
 
 		/// <summary>
+		/// A host with an editor in the left panel, then a bottom and a right display.
+		/// </summary>
+		public static Host ThreePanels(out TestDisplay left, out TestDisplay right, out TestDisplay bottom)
+		{
+			Host h = new Host();
+			left = h.Add("left", DispPlacement.None, PlugInRole.Editor);
+			bottom = h.Add("bottom", DispPlacement.Bottom);
+			right = h.Add("right", DispPlacement.Right);
+			return h;
+		}
+
+		/// <summary>
 		/// The request the host's loader makes for a display.
 		/// </summary>
 		public static ShowPlugInEventArgs Request(TestDisplay d, DispPlacement placement, PlugInRole role = PlugInRole.Tool, bool select = true)

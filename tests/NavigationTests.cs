@@ -10,20 +10,11 @@ namespace BelneVel.WindowLayout.Tests
 	/// </summary>
 	public class NavigationTests
 	{
-		static Host ThreePanels(out TestDisplay left, out TestDisplay right, out TestDisplay bottom)
-		{
-			Host h = new Host();
-			left = h.Add("left", DispPlacement.Left);
-			bottom = h.Add("bottom", DispPlacement.Bottom);
-			right = h.Add("right", DispPlacement.Right);
-			return h;
-		}
-
 		[Fact]
 		public void CurrentDisplayFollowsTheShownDisplay()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				Assert.Equal(new[] { "Current left Left", "Current bottom Bottom", "Current right Right" }, h.Log.FindAll(l => l.StartsWith("Current")));
 				Assert.Same(right, h.WL.CurrentDisplay);
@@ -42,7 +33,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void NextAndPreviousPanel()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				h.WL.NextPanel();
 				Assert.Same(bottom, h.WL.CurrentDisplay);
@@ -61,7 +52,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void HiddenCurrentPanelHandsOverToAVisibleOne()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				h.WL.ShowDisplay(left);
 				left.RaiseMode(DispMode.Unknown);
@@ -88,7 +79,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void ShowNextDisplayInPanelCyclesUnlessModal()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				TestDisplay second = h.Add("second", DispPlacement.Left);
 				h.WL.ShowNextDisplayInPanel(DispPlacement.Left);
@@ -124,7 +115,7 @@ namespace BelneVel.WindowLayout.Tests
 		public void FullModalWindowMakesItsPanelModal()
 		{
 			TestDisplay left, right, bottom;
-			using (Host h = ThreePanels(out left, out right, out bottom))
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
 			{
 				Assert.False(h.WL.IsModal);
 				h.WL.ShowDisplay(left);
