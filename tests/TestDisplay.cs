@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using BelneVel.KRCModel.Commands;
-using BelneVel.Loader;
 using BelneVel.PlugIn;
 
 namespace BelneVel.WindowLayout.Tests
