@@ -191,7 +191,7 @@ namespace BelneVel.WindowLayout
 			}
 			/// <summary>
 			/// A visible bottom panel rejoins All after any non-visible kept panel is resolved,
-			/// left first. fullSize also returns to All.
+			/// left first. FullWidth and fullSize also return to All.
 			/// </summary>
 			protected override DisplayState PanelModeChangedBottom(WindowLayouter wh)
 			{
@@ -203,6 +203,7 @@ namespace BelneVel.WindowLayout
 						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							return All.Instance.PanelModeChanged(wh,wh.RightPanel); }
 						return All.Instance;
+					case BelneVel.PlugIn.DispMode.FullWidth:
 					case BelneVel.PlugIn.DispMode.Extended:
 						return All.Instance ;
 					case BelneVel.PlugIn.DispMode.FullSize:

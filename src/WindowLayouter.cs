@@ -14,6 +14,7 @@ namespace BelneVel.WindowLayout {
 		BelneVel.PlugIn.IPlugInDisplay defaultDisplay = null;
 		BelneVel.PlugIn.DispPlacement _modalPlacement = BelneVel.PlugIn.DispPlacement.None;
 		int changeStateActive = 0;
+		int selectPanelRetries = 0;
 		bool busy = false;
 		BelneVel.Loader.PlugInData currentPID = null;
 
@@ -1106,10 +1107,12 @@ namespace BelneVel.WindowLayout {
 				}
 				error = true;
 			}
-			// On failure the next panel forward is tried. This can recurse without end if every
-			// panel fails.
-			if (error) {
+			// On failure the next panel forward is tried, at most twice in a row: that reaches
+			// each other panel once, and the walk ends when every panel fails.
+			if (error && selectPanelRetries < 2) {
+				selectPanelRetries++;
 				SelectNextPanel(panel, true);
+				selectPanelRetries--;
 			}
 		}
 	

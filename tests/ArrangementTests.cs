@@ -111,6 +111,11 @@ namespace BelneVel.WindowLayout.Tests
 				Assert.Equal("BottomFullSize_LR", h.State);
 				bottom.RaiseMode(DispMode.NeverVisible);
 				Assert.Equal("All", h.State);
+				bottom.RaiseMode(DispMode.FullSize);
+				Assert.Equal("BottomFullSize_LR", h.State);
+				bottom.RaiseMode(DispMode.FullWidth);
+				Assert.Equal("All", h.State);
+				Assert.Equal(new bool[] { true, true, true }, Shown(h));
 			}
 		}
 
@@ -128,6 +133,22 @@ namespace BelneVel.WindowLayout.Tests
 				Assert.Equal("RightFullWidth_L", h.State);
 				right.RaiseMode(DispMode.FullWidth);
 				Assert.Equal("RightFullHeight", h.State);
+			}
+		}
+
+		[Fact]
+		public void HidingTheRightOfRightFullWidthFollowsTheLeftMode()
+		{
+			TestDisplay left, right, bottom;
+			using (Host h = Host.ThreePanels(out left, out right, out bottom))
+			{
+				left.RaiseMode(DispMode.FullWidth);
+				right.RaiseMode(DispMode.Extended);
+				Assert.Equal("RightFullWidth_L", h.State);
+				bottom.RaiseMode(DispMode.Extended);
+				h.WL.ShowDisplay(bottom);
+				right.RaiseMode(DispMode.Unknown);
+				Assert.Equal("LeftBottomVertical", h.State);
 			}
 		}
 

@@ -76,6 +76,20 @@ namespace BelneVel.WindowLayout.Tests
 		}
 
 		[Fact]
+		public void NextPanelSkipsEmptyPanelsAndStopsWhenAllAreEmpty()
+		{
+			using (Host h = new Host())
+			{
+				h.Layouter.Arrange("Normal");
+				h.WL.NextPanel();
+				Assert.Null(h.WL.CurrentDisplay);
+				TestDisplay bottom = h.Add("bottom", DispPlacement.Bottom, PlugInRole.Tool, false);
+				h.WL.NextPanel();
+				Assert.Same(bottom, h.WL.CurrentDisplay);
+			}
+		}
+
+		[Fact]
 		public void ShowNextDisplayInPanelCyclesUnlessModal()
 		{
 			TestDisplay left, right, bottom;

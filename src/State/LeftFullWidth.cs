@@ -531,17 +531,16 @@ namespace BelneVel.WindowLayout.State
                     RaiseChangeState (wh, RightFullWidth.Instance);
                     break;
                 case DispPlacement.Right:
-                    // Here the bottom panel is checked before the left one, which is the reverse
-                    // order from the other hide branches.
-                    if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
-                        RaiseChangeState
-                            (wh
-                            , LeftFullWidth.Instance.PanelModeChanged (wh, wh.BottomPanel)
-                            );
-                    else if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
+                    // As in LeftFullWidth_R, the kept side panel is checked before the bottom one.
+                    if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
                             , LeftFullWidth.Instance.PanelModeChanged (wh, wh.LeftPanel)
+                            );
+                    else if (wh.BottomPanel.CurrentMode != DispMode.NeverVisible)
+                        RaiseChangeState
+                            (wh
+                            , LeftFullWidth.Instance.PanelModeChanged (wh, wh.BottomPanel)
                             );
                     else
                         RaiseChangeState (wh, LeftFullWidth.Instance);
