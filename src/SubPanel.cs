@@ -923,8 +923,7 @@ namespace BelneVel.WindowLayout
 				// used: for a width of 803, 803*2/8 = 200.
 				if (size.Width <= this.WindowLayouter.Size.Width * 2/8)
 				{
-					System.Drawing.Size layouterSize = this.WindowLayouter.Size;
-					size.Width = layouterSize.Width * 2/8;
+					size.Width = this.WindowLayouter.Size.Width * 2/8;
 				}
 				// Without fine sizing the width snaps up to the next step of 2/8, 3/8, 4/8 or 5/8.
 				// With a layouter width of 800, a request of 250 becomes 300 and 450 becomes 500.
@@ -933,23 +932,19 @@ namespace BelneVel.WindowLayout
 				{
 					if (size.Width <=this.WindowLayouter.Size.Width * 2/8)
 					{
-						System.Drawing.Size layouterSize = this.WindowLayouter.Size;
-						size.Width = layouterSize.Width * 2/8;
+						size.Width = this.WindowLayouter.Size.Width * 2/8;
 					}
 					else if (size.Width <= this.WindowLayouter.Size.Width * 3/8)
 					{
-						System.Drawing.Size layouterSize = this.WindowLayouter.Size;
-						size.Width = layouterSize.Width * 3/8;
+						size.Width = this.WindowLayouter.Size.Width * 3/8;
 					}
 					else if (size.Width <= this.WindowLayouter.Size.Width * 4/8)
 					{
-						System.Drawing.Size layouterSize = this.WindowLayouter.Size;
-						size.Width = layouterSize.Width * 4/8;
+						size.Width = this.WindowLayouter.Size.Width * 4/8;
 					}
 					else if (size.Width <= this.WindowLayouter.Size.Width * 5/8)
 					{
-						System.Drawing.Size layouterSize = this.WindowLayouter.Size;
-						size.Width = layouterSize.Width * 5/8;
+						size.Width = this.WindowLayouter.Size.Width * 5/8;
 					}
 				}
 				// The border, which is Size minus ClientSize, is added so the client area gets the

@@ -173,7 +173,7 @@ namespace BelneVel.WindowLayout {
 
 					SubPanel sp = ((BelneVel.WindowLayout.SubPanel)(sender));
 					sp.Enabled = false;
-					Arrangement.HidePanel(this, (BelneVel.WindowLayout.SubPanel)(sender));
+					Arrangement.HidePanel(this, sp);
 					// The dominant panel is chosen again only when the panel being hidden was the
 					// current one; the placement is read before hiding because hiding may change
 					// it.
@@ -654,7 +654,7 @@ namespace BelneVel.WindowLayout {
 		/// <param name="piDisplay">The new Display, may be null</param>
 		internal void SetCurrentDisplay(BelneVel.PlugIn.IPlugInDisplay piDisplay) {
 			if (BelneVel.WindowLayout.TraceSwitches.General.TraceVerbose) {
-				System.Diagnostics.Debug.WriteLine("SetCurrentDisplay: " + (piDisplay != null ? ((BelneVel.PlugIn.IPlugIn)(piDisplay)).Name : "null"));
+				System.Diagnostics.Debug.WriteLine("SetCurrentDisplay: " + (piDisplay != null ? piDisplay.Name : "null"));
 			}
 			// While a modal display is up, any other display request just puts focus back on the
 			// current display and returns, so the current display cannot change.
@@ -678,7 +678,7 @@ namespace BelneVel.WindowLayout {
 					SubPanel sp = currentDisplay.Parent as SubPanel;
 					SetCurrentPlacement(sp.Placement);
 					if (BelneVel.WindowLayout.TraceSwitches.General.TraceInfo) {
-						System.Diagnostics.Trace.WriteLine("NEW CurrentDisplay: " + ((BelneVel.PlugIn.IPlugIn)(piDisplay)).Name + ", " + currentPlacement.ToString());
+						System.Diagnostics.Trace.WriteLine("NEW CurrentDisplay: " + piDisplay.Name + ", " + currentPlacement.ToString());
 					}
 				} else {
 					SetCurrentPlacement(BelneVel.PlugIn.DispPlacement.None);
@@ -697,7 +697,7 @@ namespace BelneVel.WindowLayout {
 				SetCurrentPlacement(sp.Placement);
 			}
 			if (BelneVel.WindowLayout.TraceSwitches.General.TraceVerbose) {
-				System.Diagnostics.Debug.WriteLine("currentDisplay: " + (currentDisplay != null ? ((BelneVel.PlugIn.IPlugIn)(currentDisplay)).Name : "null"));
+				System.Diagnostics.Debug.WriteLine("currentDisplay: " + (currentDisplay != null ? currentDisplay.Name : "null"));
 			}
 		}
 
@@ -889,7 +889,7 @@ namespace BelneVel.WindowLayout {
 				// happens: no panel change, no events.
 				if (!piDisp.CanBeDisplayed) {
 					if (command != null) {
-						((BelneVel.PlugIn.IPlugIn)(piDisp)).InvokeCommand(command);
+						piDisp.InvokeCommand(command);
 					}
 					return;
 				}
