@@ -894,7 +894,7 @@ namespace BelneVel.WindowLayout {
 					return;
 				}
 
-				BelneVel.PlugIn.IPlugInDisplay tmpCurDisp = currentDisplay;
+				BelneVel.PlugIn.IPlugInDisplay formerCurrentDisplay = currentDisplay;
 
 				SubPanel sp = GetDisplayPanel(piDisp);
 				// Only a display in the modal panel itself is acted on while a modal display is
@@ -915,9 +915,9 @@ namespace BelneVel.WindowLayout {
 
 				// A display that is already visible counts as shown before: the cancelable showing
 				// event is skipped for it and the showed event is not raised again afterwards.
-				bool hasChanged = piDisp.Visible;
+				bool wasVisible = piDisp.Visible;
 				// BUG #4271, #3962 make show non reentrant
-				if (!hasChanged && RaiseDisplayShowing(piDisp, sp.Placement)) {
+				if (!wasVisible && RaiseDisplayShowing(piDisp, sp.Placement)) {
 					return;
 				}
 
@@ -951,7 +951,7 @@ namespace BelneVel.WindowLayout {
 				}
 				// The showed event needs three things: the display was hidden before, the current
 				// display changed during this call, and the display is visible now.
-				if (!hasChanged && tmpCurDisp != currentDisplay && piDisp.Visible) {
+				if (!wasVisible && formerCurrentDisplay != currentDisplay && piDisp.Visible) {
 					RaiseDisplayShowed(piDisp, sp.Placement);
 				}
 			} catch(System.Exception e) {
