@@ -178,9 +178,9 @@ namespace BelneVel.WindowLayout
 						RaiseChangeState(wh,BottomFullSize_R.Instance);
 						break;
 					case BelneVel.PlugIn.DispPlacement.Bottom:
-						// Hiding the bottom panel falls back to TopFullHeight. A panel still not
-						// visible, checked left first and then right, is resolved through
-						// TopFullHeight's PanelModeChanged.
+						// Hiding the bottom panel falls back to TopFullHeight. A panel not in
+						// NeverVisible mode, checked left first and then right, is resolved
+						// through TopFullHeight's PanelModeChanged.
 						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,TopFullHeight.Instance.PanelModeChanged(wh,wh.LeftPanel) ); return; }
 						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
@@ -190,8 +190,8 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// A visible bottom panel rejoins All after any non-visible kept panel is resolved,
-			/// left first. FullWidth and fullSize also return to All.
+			/// A bottom panel in NeverVisible mode rejoins All after any kept panel in another mode
+			/// is resolved, left first. FullWidth and Extended also return to All.
 			/// </summary>
 			protected override DisplayState PanelModeChangedBottom(WindowLayouter wh)
 			{

@@ -178,7 +178,7 @@ namespace BelneVel.WindowLayout
 						break;
 					case BelneVel.PlugIn.DispPlacement.Left:
 						// Hiding the covering left panel shows the kept panels with the right
-						// panel at full width. A kept panel that is not visible, checked right
+						// panel at full width. A kept panel not in NeverVisible mode, checked right
 						// first and then bottom, is re-evaluated through RightFullWidth.
 						if(wh.RightPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,RightFullWidth.Instance.PanelModeChanged(wh,wh.RightPanel) ); return; }
@@ -192,8 +192,8 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// A left panel that turns visible rejoins All. Any kept panel not yet visible is
-			/// resolved through All, right before bottom.
+			/// A left panel back in NeverVisible mode rejoins All. Any kept panel in another mode
+			/// is resolved through All, right before bottom.
 			/// </summary>
 			protected override DisplayState PanelModeChangedLeft(WindowLayouter wh)
 			{
@@ -206,7 +206,7 @@ namespace BelneVel.WindowLayout
 							return All.Instance.PanelModeChanged(wh,wh.BottomPanel); }
 						return All.Instance;
 					case BelneVel.PlugIn.DispMode.FullWidth:
-						// If the left panel goes invisible, the kept right and bottom panels are
+						// If the left panel goes to FullWidth, the kept right and bottom panels are
 						// arranged by LeftFullHeight.
 						return LeftFullHeight.Instance;
 					case BelneVel.PlugIn.DispMode.Extended:
@@ -283,8 +283,8 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// A visible left panel is resolved together with the kept right panel by
-			/// TopFullHeight. Full size keeps this state.
+			/// A NeverVisible left panel is resolved together with the kept right panel by
+			/// TopFullHeight. Extended and FullSize keep this state.
 			/// </summary>
 			protected override DisplayState PanelModeChangedLeft(WindowLayouter wh)
 			{
@@ -372,8 +372,8 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// Visible merges with the kept bottom panel through LeftFullWidth, checked against the
-			/// bottom panel's mode. Invisible leaves the bottom panel in LeftBottomVertical.
+			/// NeverVisible merges with the kept bottom panel through LeftFullWidth, checked against
+			/// the bottom panel's mode. FullWidth leaves the bottom panel in LeftBottomVertical.
 			/// </summary>
 			protected override DisplayState PanelModeChangedLeft(WindowLayouter wh)
 			{

@@ -48,7 +48,7 @@ namespace BelneVel.WindowLayout
 				switch(panel.Placement)
 				{
 					case BelneVel.PlugIn.DispPlacement.Left:
-						// A left panel that arrives in a mode other than visible is handed to All
+						// A left panel that arrives in a mode other than NeverVisible is handed to All
 						// so that All decides the final state for that mode, instead of staying in
 						// All.
 						if(panel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
@@ -79,7 +79,7 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// Returning this keeps the current arrangement. In avoiding mode the right panel may
+			/// Returning this keeps the current arrangement. In FullSize mode the right panel may
 			/// only take the whole window when the bottom panel allows itself to be covered.
 			/// </summary>
 			protected override DisplayState PanelModeChangedRight(WindowLayouter wh)
@@ -100,7 +100,7 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// Mirror of the right-panel rule: bottom in avoiding mode covers the right panel only
+			/// Mirror of the right-panel rule: bottom in FullSize mode covers the right panel only
 			/// when the right panel can be covered.
 			/// </summary>
 			protected override DisplayState PanelModeChangedBottom(WindowLayouter wh)
@@ -214,7 +214,7 @@ namespace BelneVel.WindowLayout
 			}
 			/// <summary>
 			/// HidePanel in this state must first move to the arrangement without the hidden panel.
-			/// Any remaining panel whose mode is not visible is then passed through that state's
+			/// Any remaining panel whose mode is not NeverVisible is then passed through that state's
 			/// PanelModeChanged, and the bottom panel is checked before the left.
 			/// </summary>
 			internal override void HidePanel(WindowLayouter wh,SubPanel panel)
@@ -225,8 +225,8 @@ namespace BelneVel.WindowLayout
 						RaiseChangeState(wh,RightBottomVertical.Instance);
 						break;
 					case BelneVel.PlugIn.DispPlacement.Right:
-						// The non-visible panel checked first wins. Only when both remaining
-						// panels are visible does the state become plain LeftFullWidth.
+						// The panel checked first that is not in NeverVisible mode wins. Only when
+						// both remaining panels are NeverVisible is the state plain LeftFullWidth.
 						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,LeftFullWidth.Instance.PanelModeChanged(wh,wh.BottomPanel) ); return; }
 						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
@@ -243,7 +243,7 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// A visible right panel restores all three panels. Avoiding mode covers the left and
+			/// A NeverVisible right panel restores all three panels. FullSize covers the left and
 			/// bottom panels only when the bottom panel can be covered.
 			/// </summary>
 			protected override DisplayState PanelModeChangedRight(WindowLayouter wh)
@@ -264,7 +264,7 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// Visible and fullSize both return to All; only avoiding mode over a coverable right
+			/// NeverVisible and Extended both return to All; only FullSize over a coverable right
 			/// panel gives the bottom panel the whole window.
 			/// </summary>
 			protected override DisplayState PanelModeChangedBottom(WindowLayouter wh)

@@ -178,7 +178,7 @@ namespace BelneVel.WindowLayout
 					case BelneVel.PlugIn.DispPlacement.Right:
 						// Here the left panel is checked before the bottom panel, unlike the
 						// right case of RightBottomVertical_L. The first panel that is not
-						// visible decides the result.
+						// in NeverVisible mode decides the result.
 						if(wh.LeftPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
 							RaiseChangeState(wh,LeftFullWidth.Instance.PanelModeChanged(wh,wh.LeftPanel) ); return; }
 						if(wh.BottomPanel.CurrentMode!=BelneVel.PlugIn.DispMode.NeverVisible) {
@@ -191,8 +191,8 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// When the right panel returns to visible, any left or bottom panel still not visible
-			/// is re-evaluated through All, with left first. A right panel that goes invisible
+			/// When the right panel returns to NeverVisible, any left or bottom panel in another mode
+			/// is re-evaluated through All, with left first. A right panel that goes to FullWidth
 			/// leaves the state RightFullHeight.
 			/// </summary>
 			protected override DisplayState PanelModeChangedRight(WindowLayouter wh)
@@ -286,7 +286,7 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// A visible right panel next to the kept left panel is resolved by TopFullHeight
+			/// A NeverVisible right panel next to the kept left panel is resolved by TopFullHeight
 			/// according to the left panel's mode.
 			/// </summary>
 			protected override DisplayState PanelModeChangedRight(WindowLayouter wh)
@@ -371,8 +371,8 @@ namespace BelneVel.WindowLayout
 				}
 			}
 			/// <summary>
-			/// A right panel returning to visible beside the kept bottom panel is resolved by
-			/// RightFullWidth from the bottom panel's mode. Invisible leaves the bottom panel alone
+			/// A right panel returning to NeverVisible beside the kept bottom panel is resolved by
+			/// RightFullWidth from the bottom panel's mode. FullWidth leaves the bottom panel alone
 			/// in RightBottomVertical.
 			/// </summary>
 			protected override DisplayState PanelModeChangedRight(WindowLayouter wh)

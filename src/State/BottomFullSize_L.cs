@@ -89,8 +89,8 @@ namespace BelneVel.WindowLayout.State
 		////////////////////////////////////////////////////////////////
 		protected override DisplayState PanelModeChangedBottom(WindowLayouter wh)
 		{
-			// Full mode defers to the left full-width state's own rules for the left panel, while
-			// the reduced modes pick a fixed state. NoDisplay and unknown modes keep this state.
+			// NeverVisible defers to the left full-width state's own rules for the left panel, while
+			// Extended and FullWidth pick a fixed state. FullSize and other modes keep this state.
 			switch( wh.BottomPanel.CurrentMode )
 			{
 				case DispMode.NeverVisible:

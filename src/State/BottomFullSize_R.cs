@@ -89,8 +89,8 @@ namespace BelneVel.WindowLayout.State
 		////////////////////////////////////////////////////////////////
 		protected override DisplayState PanelModeChangedBottom(WindowLayouter wh)
 		{
-			// Full mode lets the right full-width state decide from the right panel; reduced modes
-			// map to fixed states; NoDisplay and unknown values stay here.
+			// NeverVisible lets the right full-width state decide from the right panel; Extended and
+			// FullWidth map to fixed states; FullSize and other values stay here.
 			switch( wh.BottomPanel.CurrentMode )
 			{
 				case DispMode.NeverVisible:

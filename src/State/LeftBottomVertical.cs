@@ -18,7 +18,7 @@ namespace BelneVel.WindowLayout.State
         private static LeftBottomVertical theInstance;
 
         /// <summary>
-        /// Creates a BottomVertical instance
+        /// Creates a LeftBottomVertical instance
         /// </summary>
         internal LeftBottomVertical ()
         {
@@ -51,7 +51,7 @@ namespace BelneVel.WindowLayout.State
                     RaiseChangeState (wh, PanelModeChanged (wh, panel));
                     break;
                 case DispPlacement.Right:
-                    // A right panel that is still hidden only moves the window to All's base
+                    // A right panel in NeverVisible mode only moves the window to All's base
                     // state, without evaluating a transition.
                     if (panel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState (wh, All.Instance.PanelModeChanged (wh, panel));
@@ -89,8 +89,8 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.LeftPanel.CurrentMode)
             {
-                // Hidden and Pinned both end the temporary side-by-side arrangement and return to
-                // the stacked LeftFullWidth layout.
+                // NeverVisible and Extended both end the FullWidth side-by-side arrangement and
+                // return to the stacked LeftFullWidth layout.
                 case DispMode.NeverVisible:
                 case DispMode.Extended:
                     return LeftFullWidth.Instance;
@@ -226,7 +226,7 @@ namespace BelneVel.WindowLayout.State
             {
                 case DispPlacement.Left:
                     // When the left panel is hidden, the RightFullWidth transition follows the
-                    // first panel still not hidden, checked right first and bottom second.
+                    // first panel not in NeverVisible mode, checked right first and bottom second.
                     if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh

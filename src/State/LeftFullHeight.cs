@@ -70,8 +70,8 @@ namespace BelneVel.WindowLayout.State {
 			switch(wh.LeftPanel.CurrentMode){			
 				case DispMode.NeverVisible:
 					// When the left panel goes away, All decides the next state from whichever of
-					// the right or bottom panels is still visible, in that order. With neither
-					// visible the result is All itself.
+					// the right or bottom panels is in another mode, in that order. With both in
+					// NeverVisible mode the result is All itself.
 					if(wh.RightPanel.CurrentMode != DispMode.NeverVisible){
 						return All.Instance.PanelModeChanged(wh,wh.RightPanel); 
 					}else if(wh.BottomPanel.CurrentMode != DispMode.NeverVisible){

@@ -18,7 +18,7 @@ namespace BelneVel.WindowLayout.State
         private static LeftFullWidth theInstance;
 
         /// <summary>
-        /// Creates a FullWidth instance
+        /// Creates a LeftFullWidth instance
         /// </summary>
         internal LeftFullWidth ()
         {
@@ -90,7 +90,7 @@ namespace BelneVel.WindowLayout.State
                 case DispMode.NeverVisible:
                 case DispMode.Extended:
                     return this;
-                // A temporarily shown left panel goes side by side with the bottom panel instead
+                // A left panel in FullWidth mode goes side by side with the bottom panel instead
                 // of above it.
                 case DispMode.FullWidth:
                     return LeftBottomVertical.Instance;
@@ -163,7 +163,7 @@ namespace BelneVel.WindowLayout.State
                 case DispMode.NeverVisible:
                 case DispMode.Extended:
                     return this;
-                // A bottom panel that is pinned before hiding takes the full size only if the left
+                // A bottom panel in FullSize mode takes the full size only if the left
                 // panel may be covered.
                 case DispMode.FullSize:
                     if (!wh.LeftPanel.CanBeCovered)
@@ -223,7 +223,7 @@ namespace BelneVel.WindowLayout.State
             {
                 case DispPlacement.Left:
                     // The fallback checks the right panel before the bottom panel. The first one
-                    // still not hidden decides the RightFullWidth transition.
+                    // not in NeverVisible mode decides the RightFullWidth transition.
                     if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
@@ -244,8 +244,8 @@ namespace BelneVel.WindowLayout.State
                     break;
                 case DispPlacement.Bottom:
                     // Without the bottom panel, the left and right panels share the height. The
-                    // TopFullHeight transition is taken for the first of them that is still
-                    // visible.
+                    // TopFullHeight transition is taken for the first of them that is not
+                    // in NeverVisible mode.
                     if (wh.LeftPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
@@ -280,7 +280,7 @@ namespace BelneVel.WindowLayout.State
                     else
                         return All.Instance;
                 }
-                // Unlike the base class, a temporarily shown left panel leads to LeftFullHeight
+                // Unlike the base class, a left panel in FullWidth mode leads to LeftFullHeight
                 // here.
                 case DispMode.FullWidth:
                     return LeftFullHeight.Instance;
@@ -332,7 +332,7 @@ namespace BelneVel.WindowLayout.State
         private static RightFullWidth theInstance;
 
         /// <summary>
-        /// Creates a FullWidth instance
+        /// Creates a RightFullWidth instance
         /// </summary>
         internal RightFullWidth ()
         {
@@ -582,7 +582,7 @@ namespace BelneVel.WindowLayout.State
                     else
                         return All.Instance;
                 }
-                // A temporarily shown right panel leads to its own side's RightFullHeight, as
+                // A right panel in FullWidth mode leads to its own side's RightFullHeight, as
                 // the left one does in LeftFullWidth_R.
                 case DispMode.FullWidth:
                     return RightFullHeight.Instance;

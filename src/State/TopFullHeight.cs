@@ -88,12 +88,12 @@ namespace BelneVel.WindowLayout.State
         /// <returns>The new DisplayState</returns>
         protected override DisplayState PanelModeChangedLeft (WindowLayouter wh)
         {
-            // A pinned left panel only takes the full size when the right panel may be covered;
-            // otherwise both stay side by side.
+            // An Extended or FullSize left panel only takes the full size when the right panel may
+            // be covered; otherwise both stay side by side.
             switch (wh.LeftPanel.CurrentMode)
             {
                 case DispMode.Extended:
-                // PinnedPreHidden is treated like Pinned here because the bottom panel is not
+                // FullSize is treated like Extended here because the bottom panel is not
                 // involved in this layout.
                 case DispMode.FullSize:
                     if (!wh.RightPanel.CanBeCovered)
@@ -227,8 +227,8 @@ namespace BelneVel.WindowLayout.State
             {
                 case DispPlacement.Left:
                     // When the left panel is hidden, the new state is the RightFullWidth
-                    // transition for the first panel that is still not hidden, checked right first
-                    // and bottom second. If all are hidden, plain RightFullWidth is used.
+                    // transition for the first panel that is not in NeverVisible mode, checked right
+                    // first and bottom second. If both are NeverVisible, plain RightFullWidth is used.
                     if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
                         RaiseChangeState
                             (wh
@@ -273,8 +273,8 @@ namespace BelneVel.WindowLayout.State
         {
             switch (wh.LeftPanel.CurrentMode)
             {
-                // The left panel became hidden, so the state is rebuilt by All from whichever
-                // other panel is still visible.
+                // The left panel went to NeverVisible, so the state is rebuilt by All from
+                // whichever other panel is in another mode.
                 case DispMode.NeverVisible:
                 {
                     if (wh.RightPanel.CurrentMode != DispMode.NeverVisible)
@@ -284,15 +284,15 @@ namespace BelneVel.WindowLayout.State
                     else
                         return All.Instance;
                 }
-                // A temporarily shown left panel keeps the current layout.
+                // A left panel in FullWidth mode keeps the current layout.
                 case DispMode.FullWidth:
                     return this;
                 case DispMode.Extended:
                     if (!wh.RightPanel.CanBeCovered)
                         return this;
                     return LeftFullWidth_R.Instance;
-                // PinnedPreHidden goes to the full-size variant that also covers the right and
-                // bottom panels, while Pinned goes to LeftFullWidth_R.
+                // FullSize goes to the full-size variant that also covers the right and
+                // bottom panels, while Extended goes to LeftFullWidth_R.
                 case DispMode.FullSize:
                     if (!wh.RightPanel.CanBeCovered)
                         return this;
